@@ -1,0 +1,20 @@
+using System.Configuration;
+
+namespace Zenderen.Zenderen_DATA.Properties
+{
+    internal sealed class Settings
+    {
+
+        public Settings()
+        {
+        }
+
+        private void SettingChangingEventHandler(object sender, System.Configuration.SettingChangingEventArgs e)
+        {
+        }
+
+        private void SettingsSavingEventHandler(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+        }
+    }
+}
