@@ -96,5 +96,19 @@ namespace Zenderen.Gauges
 			base.WriteMfcArchive (archiveWriter);
 			this.gaugeType = GaugeTypes.Булат_1М10;
 		}
+
+		public override void WriteMfcArchiveExtended(MFCArchiveWriter archiveWriter)
+		{
+			this.gaugeType = GaugeTypes.Булат_1М;
+			base.WriteMfcArchiveExtended (archiveWriter);
+			this.gaugeType = GaugeTypes.Булат_1М10;
+		}
+
+		public override void WriteMfcArchiveExtended2(MFCArchiveWriter archiveWriter)
+		{
+			this.gaugeType = GaugeTypes.Булат_1М;
+			base.WriteMfcArchiveExtended2 (archiveWriter);
+			this.gaugeType = GaugeTypes.Булат_1М10;
+		}
 	}
 }

@@ -72,7 +72,7 @@ namespace Zenderen.Gauges
 		{
 			int record_size = (byte)buf[1] * 256 + (byte)buf[0];
 			int num_chains = (byte)buf[3] * 256 + (byte)buf[2];
-			gaugeType = GaugeTypes.Almeno_Т;
+			gaugeType = GaugeTypes.Константа_Т;
 			SetDate (DateTime.Today);
 			int pos = 4;
 			int ptr;

@@ -11,7 +11,6 @@ using System.Threading;
 using System.Windows.Forms;
 using System.IO.Ports;
 using Zenderen.Gauges;
-using Zenderen.Classes;
 
 namespace Zenderen.Zenderen_DATA.Connection
 {

@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using Zenderen.Gauges;
 using Zenderen.ArchiveSerialization;
 using Zenderen.Zenderen_DATA.Reports;
-using Zenderen.Zenderen_DATA.GUI.reports;
-using Zenderen.Utilities;
 
 namespace Zenderen.Zenderen_DATA.GUI
 {

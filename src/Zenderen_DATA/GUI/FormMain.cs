@@ -502,11 +502,11 @@ namespace Zenderen.Zenderen_DATA.GUI
         {
             if (Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName == "ru")
             {
-                Help.ShowHelpIndex (this, "help/Zenderen-DATA Help Ru.chm");
+                Help.ShowHelp (this, "help/Zenderen-DATA Help Ru.chm");
             }
             else
             {
-                Help.ShowHelpIndex (this, "help/Zenderen-DATA Help En.chm");
+                Help.ShowHelp (this, "help/Zenderen-DATA Help En.chm");
             }
         }
 

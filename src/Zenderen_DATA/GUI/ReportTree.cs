@@ -5,7 +5,6 @@ using System.Reflection;
 using Zenderen.Zenderen_DATA.Reports;
 using System.Xml;
 using System.IO;
-using Zenderen.Utilities;
 using System.Threading;
 using System.Globalization;
 

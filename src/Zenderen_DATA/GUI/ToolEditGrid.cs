@@ -1,0 +1,42 @@
+using System;
+using System.Windows.Forms;
+
+namespace Zenderen.Zenderen_DATA.GUI
+{
+    /// <summary>
+    /// Таблица, которая умеет копировать выделенные ячейки и выделять все
+    /// (общая часть ToolEditUser для таблиц страницы датчика)
+    /// </summary>
+    abstract class ToolEditGrid : DataGridView, ToolEditUser
+    {
+        #region ToolEditUser Members
+        public ToolstripOptions[] GetToolEditAbilities()
+        {
+            return new ToolstripOptions[] { ToolstripOptions.Copy, ToolstripOptions.SelectAll };
+        }
+
+        public string GetClipboardString()
+        {
+            DataObject content = GetClipboardContent();
+            return content == null ? null : content.GetText();
+        }
+
+        public void SetContextMenuStrip(ToolStripItem[] items)
+        {
+            ContextMenuStrip cms = new ContextMenuStrip();
+            cms.ShowCheckMargin = false;
+            cms.Items.AddRange(items);
+            ContextMenuStrip = cms;
+        }
+
+        public int GetClickedItemIndex(ToolStripItem item)
+        {
+            if (ContextMenuStrip != null)
+            {
+                return ContextMenuStrip.Items.IndexOf(item);
+            }
+            else return -1;
+        }
+        #endregion
+    }
+}
