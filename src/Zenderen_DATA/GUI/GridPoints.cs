@@ -11,10 +11,18 @@ namespace Zenderen.Zenderen_DATA.GUI
         /// </summary>
         public event EventHandler TableChanged;
 
+        /// <summary>
+        /// Значение ячейки до правки (конец правки приходит в CellValueChanged и без изменения)
+        /// </summary>
+        private object valueBeforeEdit;
+
         public GridPoints()
             : base()
         {
-            InitializeComponent();
+            CellContentClick += GridPoints_CellContentClick;
+            CellBeginEdit += delegate(object sender, DataGridViewCellCancelEventArgs e) { valueBeforeEdit = this[e.ColumnIndex, e.RowIndex].Value; };
+            CellEndEdit += delegate { valueBeforeEdit = null; };
+            CellValueChanged += GridPoints_CellValueChanged;
         }
 
         public void LoadData(DataTable pointsTable, string format)
@@ -52,9 +60,9 @@ namespace Zenderen.Zenderen_DATA.GUI
         /// <summary>
         /// Галочку фиксируем сразу, не дожидаясь ухода из ячейки
         /// </summary>
-        private void GridPoints_CurrentCellDirtyStateChanged(object sender, EventArgs e)
+        private void GridPoints_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
-            if (CurrentCell is DataGridViewCheckBoxCell && IsCurrentCellDirty)
+            if (Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn)
                 CommitEdit(DataGridViewDataErrorContexts.Commit);
         }
 
@@ -63,31 +71,12 @@ namespace Zenderen.Zenderen_DATA.GUI
         /// </summary>
         private void GridPoints_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.RowIndex < 0) return;
+            if (e.RowIndex < 0 || Equals(this[e.ColumnIndex, e.RowIndex].Value, valueBeforeEdit)) return;
             DataRowView point = (DataRowView)Rows[e.RowIndex].DataBoundItem;
             if (Columns[e.ColumnIndex].DataPropertyName == "final")
                 point["isEdited"] = true;
             point.EndEdit();
             if (TableChanged != null) TableChanged(this, EventArgs.Empty);
-        }
-
-        private void InitializeComponent()
-        {
-            this.SuspendLayout();
-            this.Dock = DockStyle.Fill;
-            AllowUserToAddRows = false;
-            AllowUserToDeleteRows = false;
-            AllowUserToOrderColumns = false;
-            AllowUserToResizeRows = false;
-            RowHeadersVisible = false;
-            ColumnHeadersDefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
-            DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
-            AutoGenerateColumns = false;
-            BackgroundColor = this.DefaultCellStyle.BackColor;
-            BorderStyle = BorderStyle.None;
-            CurrentCellDirtyStateChanged += GridPoints_CurrentCellDirtyStateChanged;
-            CellValueChanged += GridPoints_CellValueChanged;
-            this.ResumeLayout();
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Zenderen.Zenderen_DATA.GUI
         public StatBox(string unit)
             : base()
         {
-            InitializeComponent();
+            ReadOnly = true;
             stats = new ReportSingleParameter[] {
                 new ReportSingleParameter(strings_GUI.Readings, "", ""),
                 new ReportSingleParameter(strings_GUI.Mean, "", unit),
@@ -76,6 +76,8 @@ namespace Zenderen.Zenderen_DATA.GUI
                 stats[i].val = defined ? figures[i].ToString(group.GetFormat()) : "";
             }
             bs.ResetBindings(false);
+            AutoResizeColumn(0); // под Mono AllCells сам не пересчитывает ширину
+            AutoResizeColumn(1);
         }
 
         /// <summary>
@@ -84,24 +86,6 @@ namespace Zenderen.Zenderen_DATA.GUI
         public StatParameters GetStatParams()
         {
             return new StatParameters(stats);
-        }
-
-        private void InitializeComponent()
-        {
-            this.SuspendLayout();
-            this.Dock = DockStyle.Fill;
-            ReadOnly = true;
-            AllowUserToAddRows = false;
-            AllowUserToDeleteRows = false;
-            AllowUserToOrderColumns = false;
-            AllowUserToResizeRows = false;
-            RowHeadersVisible = false;
-            ColumnHeadersDefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
-            DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
-            AutoGenerateColumns = false;
-            BackgroundColor = this.DefaultCellStyle.BackColor;
-            BorderStyle = BorderStyle.None;
-            this.ResumeLayout();
         }
     }
 

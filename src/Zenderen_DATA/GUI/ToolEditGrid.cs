@@ -4,11 +4,28 @@ using System.Windows.Forms;
 namespace Zenderen.Zenderen_DATA.GUI
 {
     /// <summary>
-    /// Таблица, которая умеет копировать выделенные ячейки и выделять все
-    /// (общая часть ToolEditUser для таблиц страницы датчика)
+    /// Таблица страницы датчика, которая умеет копировать выделенные ячейки и выделять все
     /// </summary>
     abstract class ToolEditGrid : DataGridView, ToolEditUser
     {
+        public ToolEditGrid()
+            : base()
+        {
+            this.SuspendLayout();
+            this.Dock = DockStyle.Fill;
+            AllowUserToAddRows = false;
+            AllowUserToDeleteRows = false;
+            AllowUserToOrderColumns = false;
+            AllowUserToResizeRows = false;
+            RowHeadersVisible = false;
+            ColumnHeadersDefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
+            DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+            AutoGenerateColumns = false;
+            BackgroundColor = this.DefaultCellStyle.BackColor;
+            BorderStyle = BorderStyle.None;
+            this.ResumeLayout();
+        }
+
         #region ToolEditUser Members
         public ToolstripOptions[] GetToolEditAbilities()
         {
