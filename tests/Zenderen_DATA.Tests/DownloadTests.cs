@@ -33,17 +33,10 @@ namespace Zenderen.Zenderen_DATA.Tests
             DeleteDriverRecords();
         }
 
-        static string Root()
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(dir, "stubs"))) dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-            return dir;
-        }
-
         /// <summary>Plays the datagram on the cable, shows the dialog, presses Connect; the gauge handed to the accepter.</summary>
         static GaugeBasic Download(string gauge, string datagram, ConnectorBasic connector, bool usb)
         {
-            string root = Root();
+            string root = Datagrams.Root();
             ProcessStartInfo start = new ProcessStartInfo("bash", string.Format("\"{0}/stubs/gauge-cable.sh\" {1} \"{0}/tests/data/{2}.bin\" 9", root, gauge, datagram));
             start.UseShellExecute = false;
             start.EnvironmentVariables["CHUNK"] = "5";
@@ -156,9 +149,7 @@ namespace Zenderen.Zenderen_DATA.Tests
         public void WrongChecksumIsRefused()
         {
             // What ConnectorBulat1M gathers: the bytes after the first four.
-            byte[] bytes = File.ReadAllBytes(Path.Combine(Root(), "tests/data/bulat1m-badsum.bin"));
-            ArrayList buf = new ArrayList();
-            for (int i = 4; i < bytes.Length; i++) buf.Add(bytes[i]);
+            ArrayList buf = Datagrams.Load("bulat1m-badsum", 4);
             GaugeException e = Assert.Throws<GaugeException>(delegate { new GaugeBulat1M(buf); });
             Assert.Equal("GaugeException: " + strings_Gauges.CheckSumError, e.ToString());
         }

@@ -62,15 +62,15 @@ namespace Zenderen.Zenderen_DATA.Tests
         {
             switch (name)
             {
-                case "1M": return new GaugeBulat1M(Datagrams.Bulat1M());
-                case "1M10": return new GaugeBulat1M10(Datagrams.Framed("B1M-10", new int[] { 0x40FA, 0x4113, 0x412C }));
-                case "1S": return new GaugeBulat1S(Datagrams.Bulat1S());
-                case "1SN": return new GaugeBulat1SN(Datagrams.Bulat2());
-                case "2": return new GaugeBulat2(Datagrams.Bulat2());
-                case "5": return new GaugeBulat5(Datagrams.Framed("Bulat5", new int[] { 0x40FA, 0x4113, 0x412C, 0x8019 }));
-                case "VD1": return new GaugeVD1(Datagrams.VD1());
-                case "K5": return new GaugeK5(Datagrams.K5());
-                default: return new GaugeKT(Datagrams.KT());
+                case "1M": return new GaugeBulat1M(Datagrams.Load("bulat1m", 4));
+                case "1M10": return new GaugeBulat1M10(Datagrams.Load("bulat1m10"));
+                case "1S": return new GaugeBulat1S(Datagrams.Load("bulat1s"));
+                case "1SN": return new GaugeBulat1SN(Datagrams.Load("bulat2"));
+                case "2": return new GaugeBulat2(Datagrams.Load("bulat2"));
+                case "5": return new GaugeBulat5(Datagrams.Load("bulat5"));
+                case "VD1": return new GaugeVD1(Datagrams.Load("vd1"));
+                case "K5": return new GaugeK5(Datagrams.Load("k5"));
+                default: return new GaugeKT(Datagrams.Load("kt"));
             }
         }
 
@@ -81,9 +81,9 @@ namespace Zenderen.Zenderen_DATA.Tests
         {
             GaugeBasic gauge = Downloaded(name);
             DataTable points = gauge.GetGroup(0).GetPointsTable();
-            points.Rows[1]["isActive"] = false;
-            points.Rows[2]["final"] = 7.5f;
-            points.Rows[2]["isEdited"] = true;
+            points.Rows[0]["isActive"] = false;
+            points.Rows[1]["final"] = 7.5f;
+            points.Rows[1]["isEdited"] = true;
             gauge.comment = "Участок №2";
             gauge.SetDate(new DateTime(2026, 3, 14));
 
@@ -111,7 +111,7 @@ namespace Zenderen.Zenderen_DATA.Tests
         public void FileWithoutExtendedSectionsOpensWithAllPointsActive()
         {
             MemoryStream stream = new MemoryStream();
-            GaugeBasic gauge = new GaugeBulat2(Datagrams.Bulat2());
+            GaugeBasic gauge = new GaugeBulat2(Datagrams.Load("bulat2"));
             gauge.GetGroup(0).GetPointsTable().Rows[0]["isActive"] = false;
             gauge.WriteMfcArchive(new MFCArchiveWriter(stream));
             gauge.WriteMfcArchiveIs1SN(new MFCArchiveWriter(stream));
@@ -125,7 +125,7 @@ namespace Zenderen.Zenderen_DATA.Tests
         [Fact]
         public void TypeCodeNotMatchingTheExtensionIsRefused()
         {
-            byte[] file = Save(new GaugeBulat2(Datagrams.Bulat2()));
+            byte[] file = Save(new GaugeBulat2(Datagrams.Load("bulat2")));
             GaugeException e = Assert.Throws<GaugeException>(() => Open(file, "b5"));
             Assert.Contains(strings_Gauges.WrongReadFileExtensionException, e.ToString());
         }
@@ -134,7 +134,7 @@ namespace Zenderen.Zenderen_DATA.Tests
         [InlineData(0), InlineData(121)]
         public void CorruptGroupCountIsRefused(int groupCount)
         {
-            byte[] file = Save(new GaugeBulat2(Datagrams.Bulat2()));
+            byte[] file = Save(new GaugeBulat2(Datagrams.Load("bulat2")));
             int offset = 4 + 60 + 1;
             BitConverter.GetBytes(groupCount).CopyTo(file, offset);
             GaugeException e = Assert.Throws<GaugeException>(() => Open(file, "b2"));
@@ -144,7 +144,7 @@ namespace Zenderen.Zenderen_DATA.Tests
         [Fact]
         public void TruncatedFileIsRefused()
         {
-            byte[] file = Save(new GaugeBulat2(Datagrams.Bulat2()));
+            byte[] file = Save(new GaugeBulat2(Datagrams.Load("bulat2")));
             Array.Resize(ref file, 600);
             Assert.Throws<GaugeException>(() => Open(file, "b2"));
         }
