@@ -116,8 +116,7 @@ namespace Zenderen.Zenderen_DATA.Tests
             Get<TabControl>(page, "tabInfoGauge").SelectedTab = Get<TabPage>(page, "tabInfoComment");
             CommentBox box = Get<CommentBox>(page, "commentBox");
             box.Select();
-            box.Text = "труба 3";
-            Get<GridPoints>(page, "gridPoints").Select(); // leaving the box
+            box.Text = "труба 3"; // still in the box, as when Save is pressed on the toolbar
             Assert.Equal("труба 3", gauge.comment);
             Assert.True(page.IsDocChanged());
         }

@@ -10,7 +10,7 @@ namespace Zenderen.Zenderen_DATA.GUI
             InitializeComponent();
             BindingSource bindSource = new BindingSource();
             bindSource.DataSource = source;
-            DataBindings.Add("Text", bindSource, "comment", true);
+            DataBindings.Add("Text", bindSource, "comment", true, DataSourceUpdateMode.OnPropertyChanged);
             LostFocus += new EventHandler(CommentBox_LostFocus);
         }
 
