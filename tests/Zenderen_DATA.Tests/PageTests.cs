@@ -109,12 +109,17 @@ namespace Zenderen.Zenderen_DATA.Tests
         }
 
         [Fact]
-        public void CommentBoxEditsGaugeComment()
+        public void CommentBoxShowsAndEditsGaugeComment()
         {
+            Page(new GaugeBulat2(Datagrams.Bulat2()));
             GaugeBasic gauge = new GaugeBulat2(Datagrams.Bulat2());
-            DevicePage page = Page(gauge);
+            gauge.comment = "участок 2";
+            DevicePage page = Page(gauge); // a second page, chosen, as after a second Open
+            Get<TabControl>(form, "tabDevices").SelectedTab = page;
             Get<TabControl>(page, "tabInfoGauge").SelectedTab = Get<TabPage>(page, "tabInfoComment");
+            Application.DoEvents();
             CommentBox box = Get<CommentBox>(page, "commentBox");
+            Assert.Equal("участок 2", box.Text);
             box.Select();
             box.Text = "труба 3"; // still in the box, as when Save is pressed on the toolbar
             Assert.Equal("труба 3", gauge.comment);

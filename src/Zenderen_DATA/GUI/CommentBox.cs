@@ -10,6 +10,7 @@ namespace Zenderen.Zenderen_DATA.GUI
             InitializeComponent();
             BindingSource bindSource = new BindingSource();
             bindSource.DataSource = source;
+            BindingContext = new BindingContext(); // своя: под Mono общая не заполняет поле на второй странице
             DataBindings.Add("Text", bindSource, "comment", true, DataSourceUpdateMode.OnPropertyChanged);
             LostFocus += new EventHandler(CommentBox_LostFocus);
         }
