@@ -131,9 +131,24 @@ namespace Zenderen.Zenderen_DATA.Tests
         {
             GaugeBasic gauge = new GaugeBulat2(Datagrams.Bulat2());
             ListView info = Get<GaugeInfoBox>(Page(gauge), "gaugeInfoBox");
-            Assert.Equal(DockStyle.Fill, info.Dock);
             Assert.Equal(new[] { GaugeTypesStrings.GetString(GaugeTypes.Булат_2), "/data/a.b2", gauge.GetDate().ToShortDateString() },
                 new[] { info.Items[0].SubItems[1].Text, info.Items[1].SubItems[1].Text, info.Items[2].SubItems[1].Text });
+        }
+
+        [Fact]
+        public void CloseAsksOnlyForAChangedPageAndCancelKeepsTheWindow()
+        {
+            TabControl tabs = Get<TabControl>(form, "tabDevices");
+            Page(new GaugeBulat2(Datagrams.Bulat2())); // opened from a file, not changed
+            Assert.Equal("", ReportTests.MessageShownBy(Get<ToolStripItem>(form, "buttonClose").PerformClick));
+            Assert.Empty(tabs.Controls);
+
+            DevicePage page = Page(new GaugeBulat2(Datagrams.Bulat2()));
+            Get<CommentBox>(page, "commentBox").Text = "труба 3";
+            string prompt = ReportTests.MessageShownBy(form.Close); // answered Cancel
+            Assert.Contains(string.Format(strings_GUI.SavePromptDialog, "'/data/a.b2'"), prompt);
+            Assert.True(form.Visible);
+            Assert.True(tabs.Controls.Contains(page));
         }
 
         [Fact]

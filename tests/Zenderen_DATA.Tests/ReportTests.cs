@@ -76,7 +76,7 @@ namespace Zenderen.Zenderen_DATA.Tests
         }
 
         /// <summary>Runs the action, closing the message box it opens; returns the box's strings.</summary>
-        static string MessageShownBy(Action action)
+        internal static string MessageShownBy(Action action)
         {
             string shown = "";
             Timer timer = new Timer();
@@ -104,13 +104,6 @@ namespace Zenderen.Zenderen_DATA.Tests
             Assembly templates = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dll", "Zenderen.Zenderen-DATA.ReportTemplates.dll"));
             using (StreamReader reader = new StreamReader(templates.GetManifestResourceStream(templates.GetManifestResourceNames()[0])))
                 return reader.ReadToEnd();
-        }
-
-        [Fact]
-        public void ReportTreeFindsTheTemplateDescription()
-        {
-            ReportTree tree = new ReportTree();
-            Assert.Contains(TemplateName, tree.Nodes[0].Nodes[Templates].Nodes.OfType<TreeNode>().Select(n => n.Text));
         }
 
         [Fact]

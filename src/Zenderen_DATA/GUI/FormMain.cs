@@ -405,16 +405,17 @@ namespace Zenderen.Zenderen_DATA.GUI
 
         private void ClosePage (DevicePage page)
         {
+            tabDevices.Focus (); // под Mono TabControl падает, если удаляемая вкладка держит фокус
             if (page.IsDocChanged () || page.GetFileName () == "")
             {
                 string question;
                 if (page.GetFileName () == "")
                 {
-                    question = strings_GUI.SavePromptDialog + " [" + page.Text + "] ?";
+                    question = string.Format (strings_GUI.SavePromptDialog, "[" + page.Text + "]");
                 }
                 else
                 {
-                    question = strings_GUI.SavePromptDialog + " '" + page.GetFileName() + "' ?";
+                    question = string.Format (strings_GUI.SavePromptDialog, "'" + page.GetFileName() + "'");
                 }
 
                 switch (MessageBox.Show (question, "Zenderen-DATA", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Asterisk))
@@ -446,6 +447,16 @@ namespace Zenderen.Zenderen_DATA.GUI
 
                         return;
 
+                }
+            }
+            else
+            {
+                tabDevices.Controls.Remove (page);
+                if (tabDevices.Controls.Count == 0)
+                {
+                    tabDevices.Visible = false;
+                    buttonClose.Enabled = false;
+                    buttonSave.Enabled = false;
                 }
             }
         }
@@ -593,6 +604,11 @@ namespace Zenderen.Zenderen_DATA.GUI
             foreach (DevicePage page in pages)
             {
                 ClosePage (page);
+                if (tabDevices.Controls.Contains (page))
+                {
+                    e.Cancel = true;
+                    return;
+                }
             }
         }
         #endregion

@@ -11,6 +11,13 @@ namespace Zenderen.Zenderen_DATA.GUI
             : base()
         {
             InitializeComponent();
+            DataBindingComplete += delegate
+            {   // Mono подбирает ширину AllCells без отступов ячеек (Padding), а MinimumWidth соблюдает
+                foreach (DataGridViewRow row in Rows)
+                    foreach (DataGridViewCell cell in row.Cells)
+                        cell.OwningColumn.MinimumWidth = Math.Max(cell.OwningColumn.MinimumWidth,
+                            TextRenderer.MeasureText(Convert.ToString(cell.FormattedValue), Font).Width + DefaultCellStyle.Padding.Horizontal + 2);
+            };
         }
 
         public void LoadData(GaugeBasic gauge)

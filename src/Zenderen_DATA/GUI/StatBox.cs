@@ -73,7 +73,7 @@ namespace Zenderen.Zenderen_DATA.GUI
             for (int i = 1; i < figures.Length; i++)
             {
                 bool defined = !double.IsNaN(figures[i]) && !double.IsInfinity(figures[i]);
-                stats[i].val = defined ? figures[i].ToString(group.GetFormat()) : "";
+                stats[i].val = defined ? ((float)figures[i]).ToString(group.GetFormat()) : ""; // как float, без шума расширения до double
             }
             bs.ResetBindings(false);
             AutoResizeColumn(0); // под Mono AllCells сам не пересчитывает ширину
