@@ -423,24 +423,6 @@ namespace Zenderen.Zenderen_DATA.GUI
                     case DialogResult.Yes:
 
                         Save (page);
-                        tabDevices.Controls.Remove (page);
-                        if (tabDevices.Controls.Count == 0)
-                        {
-                            tabDevices.Visible = false;
-                            buttonClose.Enabled = false;
-                            buttonSave.Enabled = false;
-                        }
-                        break;
-
-                    case DialogResult.No:
-
-                        tabDevices.Controls.Remove (page);
-                        if (tabDevices.Controls.Count == 0)
-                        {
-                            tabDevices.Visible = false;
-                            buttonClose.Enabled = false;
-                            buttonSave.Enabled = false;
-                        }
                         break;
 
                     case DialogResult.Cancel:
@@ -449,15 +431,13 @@ namespace Zenderen.Zenderen_DATA.GUI
 
                 }
             }
-            else
+
+            tabDevices.Controls.Remove (page);
+            if (tabDevices.Controls.Count == 0)
             {
-                tabDevices.Controls.Remove (page);
-                if (tabDevices.Controls.Count == 0)
-                {
-                    tabDevices.Visible = false;
-                    buttonClose.Enabled = false;
-                    buttonSave.Enabled = false;
-                }
+                tabDevices.Visible = false;
+                buttonClose.Enabled = false;
+                buttonSave.Enabled = false;
             }
         }
         
