@@ -46,7 +46,7 @@ namespace Zenderen.Zenderen_DATA.Connection
 
                     while (readingFinished == false) { }
 
-                    GaugeBulat2 receivedGauge = new GaugeBulat2(buf);
+                    GaugeBasic receivedGauge = ReceivedGauge(buf);
                     param.progressForm.Invoke(param.accepter, new object[] { receivedGauge });
 
                     param.progressForm.Invoke(param.closeDelegate);
@@ -104,6 +104,14 @@ namespace Zenderen.Zenderen_DATA.Connection
             {
                 readingFinished = true;
             }
+        }
+
+        /// <summary>
+        /// Прибор из принятых байтов
+        /// </summary>
+        protected virtual GaugeBasic ReceivedGauge(ArrayList buf)
+        {
+            return new GaugeBulat2(buf);
         }
 
         public override GaugeTypes GetGaugeType()
