@@ -47,7 +47,7 @@ namespace Zenderen.Zenderen_DATA.Connection
 
                     while (readingFinished == false) { }
 
-                    GaugeBulat1M receivedGauge = new GaugeBulat1M(buf);
+                    GaugeBasic receivedGauge = ReceivedGauge(buf);
                     param.progressForm.Invoke(param.accepter, new object[] { receivedGauge });
 
                     param.progressForm.Invoke(param.closeDelegate);
@@ -87,7 +87,7 @@ namespace Zenderen.Zenderen_DATA.Connection
                 // The counter spans all DataReceived calls, so four bytes are dropped even when
                 // they arrive in separate chunks.
                 fourBytesCtr++;
-                if (fourBytesCtr > 4)
+                if (fourBytesCtr > DroppedBytes())
                 {
                     buf.Add(b);
                 }
@@ -101,6 +101,22 @@ namespace Zenderen.Zenderen_DATA.Connection
             {
                 readingFinished = true;
             }
+        }
+
+        /// <summary>
+        /// Прибор из принятых байтов
+        /// </summary>
+        protected virtual GaugeBasic ReceivedGauge(ArrayList buf)
+        {
+            return new GaugeBulat1M(buf);
+        }
+
+        /// <summary>
+        /// Сколько первых байтов потока отбрасывается
+        /// </summary>
+        protected virtual int DroppedBytes()
+        {
+            return 4;
         }
 
         public override GaugeTypes GetGaugeType()

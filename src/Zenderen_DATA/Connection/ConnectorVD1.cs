@@ -56,7 +56,7 @@ namespace Zenderen.Zenderen_DATA.Connection
 
                     while (readingFinished == false) { }
 
-                    GaugeVD1 receivedGauge = new GaugeVD1(buf);
+                    GaugeBasic receivedGauge = ReceivedGauge(buf);
                     // Invoke runs the delegates on the progress form's thread, which owns its
                     // controls.
                     param.progressForm.Invoke(param.accepter, new object[] { receivedGauge });
@@ -102,7 +102,7 @@ namespace Zenderen.Zenderen_DATA.Connection
                 // Both counts are low byte first; e.g. 10 single readings and 3 valid readings
                 // give 10 * 2 + 3 * 4 + 8 = 40 expected bytes. The result is at least 8, so the
                 // header is read only once.
-                progressBarLen = singlePointReadingsQty * 2 + validReadingsQty * 4 + 8;
+                progressBarLen = ExpectedLength(singlePointReadingsQty, validReadingsQty);
 
             } else if (progressBarLen != 0 && (buf.Count <= progressBarLen)) {
                 // Progress starts from the chunk after the header and is reported only while the
@@ -115,6 +115,20 @@ namespace Zenderen.Zenderen_DATA.Connection
             if (buf.Count >= 2 && (byte)(buf[buf.Count - 1]) == 0xFF && (byte)(buf[buf.Count - 2]) == 0xFF) {
                 readingFinished = true;
             }
+        }
+
+        /// <summary>
+        /// Прибор из принятых байтов
+        /// </summary>
+        protected virtual GaugeBasic ReceivedGauge(ArrayList buf) {
+            return new GaugeVD1(buf);
+        }
+
+        /// <summary>
+        /// Ожидаемая длина данных по двум числам заголовка
+        /// </summary>
+        protected virtual int ExpectedLength(int singlePointReadingsQty, int validReadingsQty) {
+            return singlePointReadingsQty * 2 + validReadingsQty * 4 + 8;
         }
 
         public override GaugeTypes GetGaugeType() {
