@@ -498,6 +498,7 @@ namespace Zenderen.Gauges
             {
                 chainLen = other.chainLen;
                 groupFormat = other.groupFormat;
+                groupComment = other.groupComment;
                 pointsTable = other.GetPointsTable().Copy();
             }
 

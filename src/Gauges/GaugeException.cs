@@ -13,7 +13,7 @@ namespace Zenderen.Gauges
 		{
 			text = "Неопределенная ошибка GaugeException.";
 		}
-		public GaugeException(string text)
+		public GaugeException(string text) : base(text)
 		{
 			this.text = text;
 		}

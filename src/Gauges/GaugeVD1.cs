@@ -183,7 +183,7 @@ namespace Zenderen.Gauges
 
             foreach (DataRow it in filledTable.Rows)
             {
-                valInt = (short)(float)it["raw"];
+                valInt = (short)(int)(float)it["raw"];
                 
                 bool isRangePositive = (valInt & 0x4000) == 0;
                 
