@@ -5,6 +5,8 @@ using System.Data;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
@@ -33,26 +35,53 @@ namespace Zenderen.Zenderen_DATA.Tests
             DeleteDriverRecords();
         }
 
-        /// <summary>Plays the datagram on the cable, shows the dialog, presses Connect; the gauge handed to the accepter.</summary>
-        static GaugeBasic Download(string gauge, string datagram, ConnectorBasic connector, bool usb)
+        /// <summary>Starts the stand-in playing the datagram in chunks of CHUNK bytes and waits for its port.</summary>
+        static Process Cable(string gauge, string datagram, string chunk)
         {
             string root = Datagrams.Root();
             ProcessStartInfo start = new ProcessStartInfo("bash", string.Format("\"{0}/stubs/gauge-cable.sh\" {1} \"{0}/tests/data/{2}.bin\" 9", root, gauge, datagram));
             start.UseShellExecute = false;
-            start.EnvironmentVariables["CHUNK"] = "5";
-            using (Process cable = Process.Start(start))
+            start.EnvironmentVariables["CHUNK"] = chunk;
+            Process cable = Process.Start(start);
+            for (int i = 0; i < 100 && !File.Exists(Port); i++) System.Threading.Thread.Sleep(50);
+            return cable;
+        }
+
+        /// <summary>The connection dialog the main window opens for the gauge, with the stand-in's port chosen.</summary>
+        static Form Dialog(ConnectorBasic connector, bool usb, NewGaugeAccepter accepter)
+        {
+            Form form = usb ? (Form)new FormCDCConnector(accepter, connector) : new PureCOMConnector(accepter, connector);
+            if (!usb) ((ComboBox)form.Controls["portsBox"]).SelectedItem = Port;
+            return form;
+        }
+
+        /// <summary>Closes the message boxes that the reading thread shows; their strings.</summary>
+        static string CloseMessageBoxes(Form dialog)
+        {
+            string shown = "";
+            foreach (Form box in new List<Form>(Application.OpenForms.OfType<Form>()))
+                if (box != dialog && box.Modal)
+                {
+                    foreach (FieldInfo field in box.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
+                        if (field.FieldType == typeof(string)) shown += field.GetValue(box) + "\n";
+                    box.Invoke(new MethodInvoker(box.Close));
+                }
+            return shown;
+        }
+
+        /// <summary>Plays the datagram on the cable, shows the dialog, presses Connect; the gauge handed to the accepter.</summary>
+        static GaugeBasic Download(string gauge, string datagram, ConnectorBasic connector, bool usb, string chunk = "5")
+        {
+            using (Process cable = Cable(gauge, datagram, chunk))
             {
                 try
                 {
-                    for (int i = 0; i < 100 && !File.Exists(Port); i++) System.Threading.Thread.Sleep(50);
                     GaugeBasic received = null;
-                    NewGaugeAccepter accepter = delegate (GaugeBasic g) { received = g; };
-                    Form form = usb ? (Form)new FormCDCConnector(accepter, connector) : new PureCOMConnector(accepter, connector);
-                    if (!usb) ((ComboBox)form.Controls["portsBox"]).SelectedItem = Port;
+                    Form form = Dialog(connector, usb, delegate (GaugeBasic g) { received = g; });
                     form.Shown += delegate { ((Button)form.Controls["buttonConnect"]).PerformClick(); };
                     Timer timeout = new Timer();
                     timeout.Interval = 10000;
-                    timeout.Tick += delegate { form.Close(); };
+                    timeout.Tick += delegate { CloseMessageBoxes(form); form.Close(); };
                     timeout.Start();
                     form.ShowDialog();
                     timeout.Dispose();
@@ -84,7 +113,7 @@ namespace Zenderen.Zenderen_DATA.Tests
         [Fact]
         public void Bulat1M10OverUsb()
         {
-            GaugeBasic gauge = Download("bulat1m10", "bulat1m10", new ConnectorBulat1M10(), true);
+            GaugeBasic gauge = Download("bulat1m10", "bulat1m10", new ConnectorBulat1M10(), true, "1"); // the length's first byte alone
             Assert.IsType<GaugeBulat1M10>(gauge);
             Assert.Equal("12.34 5.67 12.3", Values(gauge));
         }
@@ -152,6 +181,47 @@ namespace Zenderen.Zenderen_DATA.Tests
             ArrayList buf = Datagrams.Load("bulat1m-badsum", 4);
             GaugeException e = Assert.Throws<GaugeException>(delegate { new GaugeBulat1M(buf); });
             Assert.Equal("GaugeException: " + strings_Gauges.CheckSumError, e.ToString());
+        }
+
+        [Theory]
+        [InlineData("bulat1m", false)]
+        [InlineData("bulat1m10", true)]
+        public void ConnectAgainAfterWrongChecksum(string gauge, bool usb)
+        {
+            ConnectorBasic connector = usb ? (ConnectorBasic)new ConnectorBulat1M10() : new ConnectorBulat1M();
+            Process cable = Cable(gauge, gauge + "-badsum", "5");
+            GaugeBasic received = null;
+            Form form = Dialog(connector, usb, delegate (GaugeBasic g) { received = g; });
+            Button connect = (Button)form.Controls["buttonConnect"];
+            string message = "";
+            int ticks = 0;
+            bool again = false;
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                message += CloseMessageBoxes(form);
+                if (++ticks > 150) form.Close();
+                if (!again && message != "" && cable.HasExited)
+                {
+                    again = true;
+                    cable.Dispose();
+                    cable = Cable(gauge, gauge, "5");
+                    connect.PerformClick(); // Connect again, the gauge sending right
+                }
+            };
+            form.Shown += delegate { connect.PerformClick(); timer.Start(); };
+            try
+            {
+                form.ShowDialog();
+            }
+            finally
+            {
+                timer.Dispose();
+                if (!cable.HasExited) cable.Kill();
+            }
+            Assert.Contains(strings_Gauges.CheckSumError, message);
+            Assert.Equal(usb ? "12.34 5.67 12.3" : "25 12.34 8.5", Values(received));
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
 using System.Windows.Forms;
@@ -109,6 +110,31 @@ namespace Zenderen.Zenderen_DATA.Tests
         }
 
         [Fact]
+        public void HistogramCountsEveryPoint()
+        {
+            ZedHist hist = new ZedHist("мм");
+            // two bars 0.25 wide from 0.1: in floats their right edge falls short of 0.6
+            hist.FillChart(new List<float> { 0.1f, 0.2f, 0.3f, 0.6f }, "0.0");
+            IPointList bars = hist.GraphPane.CurveList[0].Points;
+            Assert.Equal(new[] { 3.0, 1.0 }, new[] { bars[0].Y, bars[1].Y });
+        }
+
+        [Fact]
+        public void PageFollowsTheWindowAfterTheSplitterIsDragged()
+        {
+            DevicePage page = Page(new GaugeBulat2(Datagrams.Bulat2()));
+            SplitContainer split = Get<SplitContainer>(page, "containerH");
+            // a drag over two mouse moves
+            split.OnSplitterMoving(new SplitterCancelEventArgs(300, 10, 300, 10));
+            split.OnSplitterMoving(new SplitterCancelEventArgs(310, 10, 310, 10));
+            split.OnSplitterMoved(new SplitterEventArgs(310, 10, 310, 10));
+            int width = split.Panel2.Width;
+            form.Width += 200;
+            Application.DoEvents();
+            Assert.True(split.Panel2.Width > width);
+        }
+
+        [Fact]
         public void CommentBoxShowsAndEditsGaugeComment()
         {
             Page(new GaugeBulat2(Datagrams.Bulat2()));
@@ -147,6 +173,10 @@ namespace Zenderen.Zenderen_DATA.Tests
             Get<CommentBox>(page, "commentBox").Text = "труба 3";
             string prompt = ReportTests.MessageShownBy(form.Close); // answered Cancel
             Assert.Contains(string.Format(strings_GUI.SavePromptDialog, "'/data/a.b2'"), prompt);
+            Assert.True(form.Visible);
+            Assert.True(tabs.Controls.Contains(page));
+
+            ReportTests.MessageShownBy(form.Close, DialogResult.Yes); // then Cancel in the save dialog
             Assert.True(form.Visible);
             Assert.True(tabs.Controls.Contains(page));
         }

@@ -75,8 +75,8 @@ namespace Zenderen.Zenderen_DATA.Tests
             }
         }
 
-        /// <summary>Runs the action, closing the message box it opens; returns the box's strings.</summary>
-        internal static string MessageShownBy(Action action)
+        /// <summary>Runs the action, answering the message box it opens (closing it: Cancel) and cancelling any dialog after it; returns their strings.</summary>
+        internal static string MessageShownBy(Action action, DialogResult answer = DialogResult.Cancel)
         {
             string shown = "";
             Timer timer = new Timer();
@@ -88,8 +88,9 @@ namespace Zenderen.Zenderen_DATA.Tests
                     {
                         foreach (FieldInfo field in form.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
                             if (field.FieldType == typeof(string)) shown += field.GetValue(form) + "\n";
-                        timer.Stop();
-                        form.Close();
+                        if (answer != DialogResult.Cancel) form.DialogResult = answer;
+                        else form.Close();
+                        answer = DialogResult.Cancel;
                     }
             };
             timer.Start();

@@ -64,6 +64,7 @@ namespace Zenderen.Zenderen_DATA.Connection
                         // read from there.
                         if (k3 == null)
                         {
+                            k2.Close();
                             continue;
                         }
 
@@ -78,6 +79,7 @@ namespace Zenderen.Zenderen_DATA.Connection
 
                 k2.Close();
             }
+            k.Close();
 
             // Throws rather than returning an empty array, so callers always get at least one
             // name.

@@ -14,7 +14,7 @@ namespace Zenderen.Zenderen_DATA.Connection
 {
     public class ConnectorBulat1M : ConnectorBasic
     {
-        private bool readingFinished = false;
+        private volatile bool readingFinished = false;
         int fourBytesCtr;
         ArrayList buf;
         SerialPort port = null;
@@ -29,6 +29,7 @@ namespace Zenderen.Zenderen_DATA.Connection
                 param = (GaugeThroughSerialPortParams)args;
 
                 buf = new ArrayList();
+                readingFinished = false;
                 // Reset before the port opens so the four dropped bytes are counted from the start
                 // of this download.
                 fourBytesCtr = 0;
@@ -46,6 +47,7 @@ namespace Zenderen.Zenderen_DATA.Connection
                     port.Open();
 
                     while (readingFinished == false) { }
+                    port.Close();
 
                     GaugeBasic receivedGauge = ReceivedGauge(buf);
                     param.progressForm.Invoke(param.accepter, new object[] { receivedGauge });

@@ -42,7 +42,7 @@ namespace Zenderen.Zenderen_DATA.Connection
         /// Set by the DataReceived handler and polled by AcceptSerialPort, so the two threads share
         /// it.
         /// </summary>
-        private bool readingFinished = false;
+        private volatile bool readingFinished = false;
 
 
         /// <summary>
@@ -75,6 +75,7 @@ namespace Zenderen.Zenderen_DATA.Connection
                 param = (GaugeThroughSerialPortParams)args;
 
                 progressBarLen = 0;
+                readingFinished = false;
 
                 buf = new System.Collections.ArrayList();
                 // The same two bytes are written before and after the transfer.
@@ -167,7 +168,7 @@ namespace Zenderen.Zenderen_DATA.Connection
             }
             // The count includes the two length bytes, so a length of 300 ends the reading once
             // 300 bytes are held.
-            if (buf.Count >= progressBarLen)
+            if (progressBarLen != 0 && buf.Count >= progressBarLen)
             {
                 readingFinished = true;
             }

@@ -16,7 +16,7 @@ namespace Zenderen.Zenderen_DATA.Connection
 {
     public class ConnectorBulat2 : ConnectorBasic
     {
-        private bool readingFinished = false;
+        private volatile bool readingFinished = false;
         ArrayList buf;
         SerialPort port = null;
         int progressBarLen;
@@ -30,6 +30,7 @@ namespace Zenderen.Zenderen_DATA.Connection
                 param = (GaugeThroughSerialPortParams)args;
 
                 buf = new ArrayList();
+                readingFinished = false;
                 // Zero marks that the length header has not been read yet for this download.
                 progressBarLen = 0;
 
@@ -45,6 +46,7 @@ namespace Zenderen.Zenderen_DATA.Connection
                     port.Open();
 
                     while (readingFinished == false) { }
+                    port.Close();
 
                     GaugeBasic receivedGauge = ReceivedGauge(buf);
                     param.progressForm.Invoke(param.accepter, new object[] { receivedGauge });

@@ -30,6 +30,7 @@ namespace Zenderen.Zenderen_DATA.Connection
                 
                 progressBarLen = 0;
                 buf = new ArrayList();
+                readingFinished = false;
 
 
 
@@ -45,6 +46,7 @@ namespace Zenderen.Zenderen_DATA.Connection
                     do
                     {
                     } while (!readingFinished);
+                    port.Close();
 
 
 
@@ -74,7 +76,7 @@ namespace Zenderen.Zenderen_DATA.Connection
 
         #region Private
 
-        bool readingFinished = false;
+        volatile bool readingFinished = false;
         ArrayList buf;
         SerialPort port;
         int progressBarLen;

@@ -17,7 +17,7 @@ namespace Zenderen.Zenderen_DATA.Connection
 {
     public class ConnectorVD1 : ConnectorBasic
     {
-        private bool readingFinished = false;
+        private volatile bool readingFinished = false;
         ArrayList buf;
         SerialPort port = null;
         int progressBarLen;
@@ -42,6 +42,7 @@ namespace Zenderen.Zenderen_DATA.Connection
                 // download.
                 progressBarLen = 0;
                 buf = new ArrayList();
+                readingFinished = false;
 
                 try {
                     // 600 baud; parity and stop bits keep the SerialPort defaults.
@@ -55,6 +56,7 @@ namespace Zenderen.Zenderen_DATA.Connection
                     port.Open();
 
                     while (readingFinished == false) { }
+                    port.Close();
 
                     GaugeBasic receivedGauge = ReceivedGauge(buf);
                     // Invoke runs the delegates on the progress form's thread, which owns its

@@ -70,8 +70,8 @@ namespace Zenderen.Zenderen_DATA.Connection
         public CloseForm closeDelegate;
 
         /// <summary>
-        /// Built once in the constructor around connector.AcceptSerialPort and not started there;
-        /// Connect starts it, and FormClosing and ClosingReader abort it.
+        /// Built around connector.AcceptSerialPort in the constructor, not started there, and anew
+        /// by each Connect, which starts it; FormClosing and ClosingReader abort it.
         /// </summary>
         private Thread readThread;
 
@@ -200,7 +200,7 @@ namespace Zenderen.Zenderen_DATA.Connection
                             DEV_BROADCAST_PORT dp = (DEV_BROADCAST_PORT)Marshal.PtrToStructure(m.LParam, typeof(DEV_BROADCAST_PORT));
                             // The port name text follows the 12-byte fixed part, so it is read
                             // from lParam plus that size, giving a string such as "COM7".
-                            strDllName = (String)Marshal.PtrToStringAuto((IntPtr)((int)m.LParam + Marshal.SizeOf(typeof(DEV_BROADCAST_PORT))));
+                            strDllName = (String)Marshal.PtrToStringAuto((IntPtr)((long)m.LParam + Marshal.SizeOf(typeof(DEV_BROADCAST_PORT))));
                             foreach (string darPort in possiblePorts)
                             {
                                 if (strDllName == darPort)
@@ -218,7 +218,7 @@ namespace Zenderen.Zenderen_DATA.Connection
                         if (dr.Dbch_devicetype == DBT_DEVTYP_PORT)
                         {
                             DEV_BROADCAST_PORT dp = (DEV_BROADCAST_PORT)Marshal.PtrToStructure(m.LParam, typeof(DEV_BROADCAST_PORT));
-                            strDllName = (String)Marshal.PtrToStringAuto((IntPtr)((int)m.LParam + Marshal.SizeOf(typeof(DEV_BROADCAST_PORT))));
+                            strDllName = (String)Marshal.PtrToStringAuto((IntPtr)((long)m.LParam + Marshal.SizeOf(typeof(DEV_BROADCAST_PORT))));
                             // Only the removal of the recorded port disables Connect; unplugging
                             // any other port leaves the state as it is.
                             if (strDllName == portNameRegistered)
@@ -253,6 +253,7 @@ namespace Zenderen.Zenderen_DATA.Connection
                 // Bundles the accepter, this form as the Invoke target, both delegates and the
                 // chosen port for the connector.
                 GaugeThroughSerialPortParams gaugeParams = new GaugeThroughSerialPortParams(gaugeAccepter, this, progressbarDelegate, closeDelegate, portNameRegistered);
+                readThread = new Thread(connector.AcceptSerialPort);
                 readThread.Start(gaugeParams);
             }
         }

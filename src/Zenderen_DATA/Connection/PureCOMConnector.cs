@@ -28,8 +28,8 @@ namespace Zenderen.Zenderen_DATA.Connection
         public CloseForm closeDelegate;
 
         /// <summary>
-        /// Built once in the constructor around connector.AcceptSerialPort; Connect starts it, and
-        /// FormClosing and ClosingReader abort it.
+        /// Built around connector.AcceptSerialPort in the constructor and anew by each Connect,
+        /// which starts it; FormClosing and ClosingReader abort it.
         /// </summary>
         private Thread readThread;
 
@@ -99,6 +99,7 @@ namespace Zenderen.Zenderen_DATA.Connection
             if (!readThread.IsAlive)
             {
                 GaugeThroughSerialPortParams gaugeParams = new GaugeThroughSerialPortParams(gaugeAccepter, this, progressbarDelegate, closeDelegate, (string)portsBox.SelectedItem);
+                readThread = new Thread(connector.AcceptSerialPort);
                 readThread.Start(gaugeParams);
             }
         }

@@ -49,6 +49,7 @@ namespace Zenderen.Zenderen_DATA.GUI
         private string fileName;
         private ToolEditUser activeToolEditUser = null;
         private bool docChanged = false;
+        private bool splitterMoving = false; // SplitterMoving приходит на каждое движение мыши
 
         public DevicePage(GaugeBasic gauge, FormMain.ToolstripProvider toolstripProvider, string fileName) : base("newpage")
         {
@@ -390,13 +391,16 @@ namespace Zenderen.Zenderen_DATA.GUI
         }
         private void containerH_SplitterMoved(object sender, SplitterEventArgs e)
         {
+            splitterMoving = false;
             ((SplitContainer)sender).ResumeLayout();
         }
 
 
         private void containerH_SplitterMoving(object sender, SplitterCancelEventArgs e)
         {
-            ((SplitContainer)sender).SuspendLayout();
+            if (!splitterMoving)
+                ((SplitContainer)sender).SuspendLayout();
+            splitterMoving = true;
         }
         
         public GaugeTypes GetGaugeType()

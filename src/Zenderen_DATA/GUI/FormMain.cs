@@ -121,7 +121,7 @@ namespace Zenderen.Zenderen_DATA.GUI
         private GaugeBasic newGauge = null;
 
         //In addition to proper adjustment of file extension it is possible to save file to any user folder
-        private void Save (DevicePage page)
+        private bool Save (DevicePage page)
         {
             //It forces any unsaved edit of any control to be applyed to gauge page
             Validate ();
@@ -170,7 +170,7 @@ namespace Zenderen.Zenderen_DATA.GUI
 
             if (saveFileDialog.ShowDialog () != DialogResult.OK)
             {
-                return;
+                return false;
             }
 
 
@@ -191,7 +191,9 @@ namespace Zenderen.Zenderen_DATA.GUI
             catch (Exception ex)
             {
                 MessageBox.Show (ex.ToString ());
+                return false;
             }
+            return true;
         }
 
         private void buttonSave_Click (object sender, EventArgs e)
@@ -422,7 +424,10 @@ namespace Zenderen.Zenderen_DATA.GUI
                 {
                     case DialogResult.Yes:
 
-                        Save (page);
+                        if (!Save (page))
+                        {
+                            return;
+                        }
                         break;
 
                     case DialogResult.Cancel:
@@ -433,6 +438,8 @@ namespace Zenderen.Zenderen_DATA.GUI
             }
 
             tabDevices.Controls.Remove (page);
+            gaugeList.Remove (page.GetGauge ());
+            page.Dispose ();
             if (tabDevices.Controls.Count == 0)
             {
                 tabDevices.Visible = false;

@@ -103,7 +103,7 @@ namespace Zenderen.Zenderen_DATA.GUI
 
             for (int i = 0; i < n; i++)
             {
-                while (points[itr] <= xVal[i])
+                while (points[itr] <= xVal[i] || i == n - 1) // последний бар - до максимума включительно
                 {
                     yVal[i]++;
                     itr++;

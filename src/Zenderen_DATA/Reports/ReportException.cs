@@ -9,7 +9,7 @@ namespace Zenderen.Zenderen_DATA.Reports
         {
             text = "Неопределенная ошибка CDCException.";
         }
-        public ReportException(string text)
+        public ReportException(string text) : base(text)
         {
             this.text = text;
         }
