@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
@@ -62,8 +61,7 @@ namespace Zenderen.Zenderen_DATA.Tests
             foreach (Form box in new List<Form>(Application.OpenForms.OfType<Form>()))
                 if (box != dialog && box.Modal)
                 {
-                    foreach (FieldInfo field in box.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
-                        if (field.FieldType == typeof(string)) shown += field.GetValue(box) + "\n";
+                    shown += ReportTests.Strings(box);
                     box.Invoke(new MethodInvoker(box.Close));
                 }
             return shown;

@@ -75,6 +75,15 @@ namespace Zenderen.Zenderen_DATA.Tests
             }
         }
 
+        /// <summary>The strings a message box or dialog holds, a line each.</summary>
+        internal static string Strings(Form form)
+        {
+            string strings = "";
+            foreach (FieldInfo field in form.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
+                if (field.FieldType == typeof(string)) strings += field.GetValue(form) + "\n";
+            return strings;
+        }
+
         /// <summary>Runs the action, answering the message box it opens (closing it: Cancel) and cancelling any dialog after it; returns their strings.</summary>
         internal static string MessageShownBy(Action action, DialogResult answer = DialogResult.Cancel)
         {
@@ -86,8 +95,7 @@ namespace Zenderen.Zenderen_DATA.Tests
                 foreach (Form form in new List<Form>(Application.OpenForms.OfType<Form>()))
                     if (form.Modal)
                     {
-                        foreach (FieldInfo field in form.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
-                            if (field.FieldType == typeof(string)) shown += field.GetValue(form) + "\n";
+                        shown += Strings(form);
                         if (answer != DialogResult.Cancel) form.DialogResult = answer;
                         else form.Close();
                         answer = DialogResult.Cancel;
