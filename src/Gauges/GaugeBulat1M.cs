@@ -45,10 +45,10 @@ namespace Zenderen.Gauges
                 sum += buffer[i * 2];
                 sum += buffer[i * 2 + 1];
 
-                ushort buf1a = (ushort) (buffer[i * 2 + 1] * 256 + buffer[i * 2]);
-                ushort b1 = (ushort) (buf1a - 16384);
-                if (b1 > 16384) pointValues[i] = ((b1 - 16384) / 100.0f);
-                else pointValues[i] = ((b1) / 10.0f);
+                ushort word = (ushort) (buffer[i * 2 + 1] * 256 + buffer[i * 2]);
+                ushort d = (ushort) (word - 16384);
+                if (d > 16384) pointValues[i] = ((d - 16384) / 100.0f);
+                else pointValues[i] = ((d) / 10.0f);
             }
 
             if (sum != buffer[buffer.Length - 3]) throw new GaugeException(strings_Gauges.CheckSumError);

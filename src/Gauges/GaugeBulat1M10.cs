@@ -9,7 +9,6 @@ namespace Zenderen.Gauges
 	{
 		public GaugeBulat1M10(ArrayList buf)
 		{
-			int packSizeLoaded = (byte)buf[0] * 256 + (byte)buf[1];
 			string possibleKeyString = "B1M-10";
 			if(!CompareKeyString(buf, 4, possibleKeyString))
 				throw

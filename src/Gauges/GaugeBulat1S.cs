@@ -12,8 +12,6 @@ using Zenderen.ArchiveSerialization;
 using System.Windows.Forms;
 using System.Collections;
 using System.Data;
-using System.Data.SqlClient;
-using Microsoft.Win32;
 
 namespace Zenderen.Gauges 
 {
@@ -94,10 +92,10 @@ namespace Zenderen.Gauges
 
                     // Points are read low byte first and in sequence from chainPointStartPos, not
                     // from the header offsets.
-                    ushort i16 = (ushort)(((byte)arr[chainPointStartPos + j * 2 +1]) * 256 + (byte)(arr[chainPointStartPos + j * 2 ]));
+                    ushort i16 = (ushort)(arr[chainPointStartPos + j * 2 + 1] * 256 + arr[chainPointStartPos + j * 2]);
 
-                    pointsCheckSum += (byte)arr[chainPointStartPos + j * 2 + 1];
-                    pointsCheckSum += (byte)arr[chainPointStartPos + j * 2];
+                    pointsCheckSum += arr[chainPointStartPos + j * 2 + 1];
+                    pointsCheckSum += arr[chainPointStartPos + j * 2];
 
                     // The ushort subtraction wraps words below 0x4000 to large values. Results
                     // above 0x4000 lose 0x4000 and are divided by 100, the rest by 10: word 0x40FA
@@ -120,7 +118,7 @@ namespace Zenderen.Gauges
 
             // The points checksum spans all chains and is checked only after every group is built.
             // It is compared with the third byte from the end.
-            if (pointsCheckSum != arr[arr.Length - (2 + 1)]) throw new GaugeException(strings_Gauges.CheckSumError);
+            if (pointsCheckSum != arr[arr.Length - 3]) throw new GaugeException(strings_Gauges.CheckSumError);
 
             foreach (GaugeBulat1S.GroupBulat1S group in groupList) {
                 Transform(group);

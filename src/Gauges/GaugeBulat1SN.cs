@@ -26,7 +26,7 @@ namespace Zenderen.Gauges
 
         public override void WriteMfcArchiveIs1SN(MFCArchiveWriter archiveWriter)
         {
-            archiveWriter.Write((int)1);
+            archiveWriter.Write(1);
         }
     }
 }

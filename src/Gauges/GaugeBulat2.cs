@@ -25,40 +25,38 @@ namespace Zenderen.Gauges
 
         public GaugeBulat2(ArrayList buf)
         {
-            int len = (((byte)buf[0]) * 256 + ((byte)buf[1]));
-
             string key = "Bulat2";
             if (!CompareKeyString(buf, 4, key)) throw new GaugeException(strings_Gauges.CheckSumError);
 
-            ushort md5 = 0;
-            for (int i = 0; i < buf.Count - 2; ++i) md5 += (byte)buf[i];
+            ushort mySum = 0;
+            for (int i = 0; i < buf.Count - 2; ++i) mySum += (byte)buf[i];
 
-            ushort readedMd5 = (ushort)(((byte)buf[buf.Count - 2]) * 256 + ((byte)buf[buf.Count - 1]));
-            if (readedMd5 != md5) throw new GaugeException(strings_Gauges.CheckSumError);
+            ushort gaugeSum = (ushort)(((byte)buf[buf.Count - 2]) * 256 + ((byte)buf[buf.Count - 1]));
+            if (gaugeSum != mySum) throw new GaugeException(strings_Gauges.CheckSumError);
 
             gaugeType = GaugeTypes.Булат_2;
             SetDate(DateTime.Today);
-            int s = (((byte)buf[2]) * 256 + ((byte)buf[3])) + 2;
+            int pos = (((byte)buf[2]) * 256 + ((byte)buf[3])) + 2;
 
             groupList = new ArrayList();
-            while (s < buf.Count - 2)
+            while (pos < buf.Count - 2)
             {
-                int size = (((byte)buf[s]) * 256 + ((byte)buf[s + 1]));
+                int size = (((byte)buf[pos]) * 256 + ((byte)buf[pos + 1]));
                 size /= 2;
 
                 float[] pointValues = new float[size];
 
-                s += 2;
+                pos += 2;
                 int i = 0;
                 for (; i < size; ++i)
                 {
-                    pointValues[i] = (short)(((byte)buf[s + i * 2]) * 256 + ((byte)buf[s + i * 2 + 1]));
+                    pointValues[i] = (short)(((byte)buf[pos + i * 2]) * 256 + ((byte)buf[pos + i * 2 + 1]));
                 }
-                s += i * 2;
+                pos += i * 2;
 
-                GroupBulat2 a = new GroupBulat2(new Group(size, "", pointValues));
+                GroupBulat2 group = new GroupBulat2(new Group(size, "", pointValues));
 
-                groupList.Add(a);
+                groupList.Add(group);
             }
             foreach (GroupBulat2 group in groupList) Transform(group);
         }

@@ -9,7 +9,6 @@ namespace Zenderen.Gauges
 	{
 		public GaugeBulat5(ArrayList buf)
 		{
-			int packSizeLoaded = (byte)buf[0] * 256 + (byte)buf[1];
 			string possibleKeyString = "Bulat5";
 			if(!CompareKeyString(buf, 4, possibleKeyString))
 				throw

@@ -9,8 +9,6 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using System.Data;
-using System.Data.SqlClient;
-using Microsoft.Win32;
 using Zenderen.ArchiveSerialization;
 
 namespace Zenderen.Gauges 

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Collections;
 using Zenderen.ArchiveSerialization;
-using Zenderen;
 
 namespace Zenderen.Gauges
 {
@@ -143,8 +142,7 @@ namespace Zenderen.Gauges
 			this.groupList = groupKTList;
 
 			int scaleIndex;
-			const int numChains = 120;
-			for (int i = 0; i < numChains; i++)
+			for (int i = 0; i < ScalesKTmax; i++)
 			{
 				archiveReader.Read (out scaleIndex);
 				if(i < groupList.Count)
@@ -153,7 +151,7 @@ namespace Zenderen.Gauges
 				}
 			}
 
-			byte[] bReaded = new byte[1];
+			byte[] bReaded;
 			archiveReader.Read (out bReaded, 1);
 			KTversion = bReaded[0];
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Text;
 using System.Data;
-using System.Security.Permissions;
 
 
 using Zenderen.ArchiveSerialization;
@@ -52,7 +51,7 @@ namespace Zenderen.Gauges
                     
                     for (j = 0; (k < t + iChain); k++, j++)
                     {
-                        rawPoints[j] = (int)((byte)buf[k * 2 + 1] * 256 + (byte)buf[k * 2]);
+                        rawPoints[j] = (byte)buf[k * 2 + 1] * 256 + (byte)buf[k * 2];
                     }
                     currIndex++;
                     k--;
@@ -93,10 +92,8 @@ namespace Zenderen.Gauges
                             for (int iT = k; (byte)buf[iT] != 0; iT++)
                                 tempArr.Add((byte)buf[iT]);
                             byte[] tempArr1 = (byte[])tempArr.ToArray(typeof(byte));
-                            StringBuilder sb = new StringBuilder();
-                            sb.Append(Encoding.GetEncoding(1251).GetString(tempArr1));
                             if (j < groupList.Count)
-                                ((GroupVD1)groupList[j]).gaugeName = sb.ToString();
+                                ((GroupVD1)groupList[j]).gaugeName = Encoding.GetEncoding(1251).GetString(tempArr1);
                             k = i + 1;
                             j++;
                             break;
@@ -133,11 +130,8 @@ namespace Zenderen.Gauges
                 archiveReader.Read(out buf,14);
                 if (i < groupList.Count)
                 {
-                    StringBuilder sb = new StringBuilder();
-                    sb.Append(Encoding.GetEncoding(1251).GetString(buf));
-                    String s = sb.ToString();
                     ((GroupVD1)groupList[i]).gaugeName =
-                            s.TrimEnd('\0');
+                            Encoding.GetEncoding(1251).GetString(buf).TrimEnd('\0');
                 }
             }
         }
@@ -243,7 +237,7 @@ namespace Zenderen.Gauges
             }
             public override string GetFormat()
             {
-                return ("0.##");
+                return "0.##";
             }
             public override DataTable GetPointsTable()
             {
