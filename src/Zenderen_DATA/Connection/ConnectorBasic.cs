@@ -31,55 +31,55 @@ namespace Zenderen.Zenderen_DATA.Connection
         /// <returns>Массив, содержащий определяемый порт.</returns>
         public string[] CDCGetPortName(string vid, string pid, string desiredMfg)
         {
-            Microsoft.Win32.RegistryKey k, k2, k3;
+            Microsoft.Win32.RegistryKey deviceKey, instanceKey, parametersKey;
             System.Collections.ArrayList devList = new System.Collections.ArrayList();
             // Builds the USB enumeration key of the device, for example vid "2047" and pid "ffd5"
             // give SYSTEM\CurrentControlSet\Enum\USB\Vid_2047&Pid_ffd5.
-            string MySubKey = @"SYSTEM\CurrentControlSet\Enum\USB\Vid_" + vid + "&Pid_" + pid;
+            string deviceKeyName = @"SYSTEM\CurrentControlSet\Enum\USB\Vid_" + vid + "&Pid_" + pid;
 
-            k = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(MySubKey);
-            if (k == null)
+            deviceKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(deviceKeyName);
+            if (deviceKey == null)
             {
                 throw new CDCException(strings_Connection.ErrorCDCDriverNotValidOrNotFound);
             }
 
-            string[] s1 = k.GetSubKeyNames();
+            string[] instanceNames = deviceKey.GetSubKeyNames();
 
             // Each subkey is one recorded instance of that device, and a single device can have
             // several.
-            foreach (string s2 in s1)
+            foreach (string instanceName in instanceNames)
             {
-                k2 = k.OpenSubKey(s2);
-                object o = k2.GetValue("Mfg");
+                instanceKey = deviceKey.OpenSubKey(instanceName);
+                object mfg = instanceKey.GetValue("Mfg");
 
-                if (o != null)
+                if (mfg != null)
                 {
-                    string descr = (string)o;
+                    string descr = (string)mfg;
                     // A substring match against the Mfg value, so any Mfg text that contains
                     // desiredMfg qualifies.
                     if (descr.Contains(desiredMfg))
                     {
-                        k3 = k2.OpenSubKey("Device Parameters");
+                        parametersKey = instanceKey.OpenSubKey("Device Parameters");
                         // Instances without Device Parameters are skipped, since the port name is
                         // read from there.
-                        if (k3 == null)
+                        if (parametersKey == null)
                         {
-                            k2.Close();
+                            instanceKey.Close();
                             continue;
                         }
 
-                        string s3 = (string)k3.GetValue("PortName", "");
-                        if (s3 != "")
+                        string portName = (string)parametersKey.GetValue("PortName", "");
+                        if (portName != "")
                         {
-                            devList.Add(s3);
+                            devList.Add(portName);
                         }
-                        k3.Close();
+                        parametersKey.Close();
                     }
                 }
 
-                k2.Close();
+                instanceKey.Close();
             }
-            k.Close();
+            deviceKey.Close();
 
             // Throws rather than returning an empty array, so callers always get at least one
             // name.

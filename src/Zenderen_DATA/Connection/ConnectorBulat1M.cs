@@ -18,7 +18,6 @@ namespace Zenderen.Zenderen_DATA.Connection
         int fourBytesCtr;
         ArrayList buf;
         SerialPort port = null;
-        int progressBarLen;
         GaugeThroughSerialPortParams param;
 
         public override void AcceptSerialPort(object args)
@@ -82,7 +81,7 @@ namespace Zenderen.Zenderen_DATA.Connection
 
             int bytesToRead = port.BytesToRead;
             byte[] input = new byte[bytesToRead];
-            int checkParam = port.Read(input, 0, bytesToRead);
+            port.Read(input, 0, bytesToRead);
 
             foreach (byte b in input)
             {

@@ -26,9 +26,6 @@ namespace Zenderen.Zenderen_DATA.Connection
         /// </summary>
         private System.Collections.ArrayList buf;
 
-
-        private int nextDatagramIx = 14;
-
         private SerialPort port;
 
 
@@ -151,7 +148,7 @@ namespace Zenderen.Zenderen_DATA.Connection
             // Takes everything currently buffered in one read and appends it byte by byte.
             int bytesToRead = port.BytesToRead;
             byte[] inBuff = new byte[bytesToRead];
-            int bytesRead = port.Read(inBuff, 0, bytesToRead);
+            port.Read(inBuff, 0, bytesToRead);
             foreach (byte readByte in inBuff)
             {
                 buf.Add(readByte);

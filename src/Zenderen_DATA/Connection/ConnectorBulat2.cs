@@ -81,7 +81,7 @@ namespace Zenderen.Zenderen_DATA.Connection
 
             int bytesToRead = port.BytesToRead;
             byte[] input = new byte[bytesToRead];
-            int checkParam = port.Read(input, 0, bytesToRead);
+            port.Read(input, 0, bytesToRead);
 
             foreach (byte b in input)
             {

@@ -87,8 +87,7 @@ namespace Zenderen.Zenderen_DATA.Connection
         {
             int bytesToRead = port.BytesToRead;
             byte[] buffer = new byte[bytesToRead];
-            int read;
-            read = port.Read(buffer, 0, bytesToRead);
+            port.Read(buffer, 0, bytesToRead);
 
             foreach(byte b in buffer)
             {
@@ -96,10 +95,10 @@ namespace Zenderen.Zenderen_DATA.Connection
             }
             if (buf.Count >= 4 && progressBarLen == 0)
             {
-                int bufLen1 = ((byte)buf[1]) * 256 + ((byte)buf[0]);
-                int bufLen2 = ((byte)buf[3]) * 256 + ((byte)buf[2]);
+                int recordSize = ((byte)buf[1]) * 256 + ((byte)buf[0]);
+                int numChains = ((byte)buf[3]) * 256 + ((byte)buf[2]);
 
-                progressBarLen = bufLen1 * 2 + bufLen2 * 4 + 8;
+                progressBarLen = recordSize * 2 + numChains * 4 + 8;
             }
             else
                 if (progressBarLen != 0 && buf.Count <= progressBarLen)

@@ -151,9 +151,9 @@ namespace Zenderen.Zenderen_DATA.Connection
             string[] allPorts = SerialPort.GetPortNames();
             foreach (string currentPort in allPorts)
             {
-                foreach (string darPort in possiblePorts)
+                foreach (string possiblePort in possiblePorts)
                 {
-                    if (currentPort == darPort)
+                    if (currentPort == possiblePort)
                     {
                         portNameRegistered = currentPort;
                         portInfoBox.Text = strings_Connection.ConnectionDetected;
@@ -189,7 +189,7 @@ namespace Zenderen.Zenderen_DATA.Connection
             if (m.Msg == WM_DEVICECHANGE)
             {
 
-                string strDllName;
+                string portName;
 
                 switch (m.WParam.ToInt32())
                 {
@@ -197,15 +197,14 @@ namespace Zenderen.Zenderen_DATA.Connection
                         DEV_BROADCAST_HDR dr = (DEV_BROADCAST_HDR)Marshal.PtrToStructure(m.LParam, typeof(DEV_BROADCAST_HDR));
                         if (dr.Dbch_devicetype == DBT_DEVTYP_PORT)
                         {
-                            DEV_BROADCAST_PORT dp = (DEV_BROADCAST_PORT)Marshal.PtrToStructure(m.LParam, typeof(DEV_BROADCAST_PORT));
                             // The port name text follows the 12-byte fixed part, so it is read
                             // from lParam plus that size, giving a string such as "COM7".
-                            strDllName = (String)Marshal.PtrToStringAuto((IntPtr)((long)m.LParam + Marshal.SizeOf(typeof(DEV_BROADCAST_PORT))));
-                            foreach (string darPort in possiblePorts)
+                            portName = Marshal.PtrToStringAuto((IntPtr)((long)m.LParam + Marshal.SizeOf(typeof(DEV_BROADCAST_PORT))));
+                            foreach (string possiblePort in possiblePorts)
                             {
-                                if (strDllName == darPort)
+                                if (portName == possiblePort)
                                 {
-                                    portNameRegistered = strDllName;
+                                    portNameRegistered = portName;
                                     portInfoBox.Text = strings_Connection.ConnectionDetected + portNameRegistered + ".";
                                     buttonConnect.Enabled = true;
                                 }
@@ -217,11 +216,10 @@ namespace Zenderen.Zenderen_DATA.Connection
                         dr = (DEV_BROADCAST_HDR)Marshal.PtrToStructure(m.LParam, typeof(DEV_BROADCAST_HDR));
                         if (dr.Dbch_devicetype == DBT_DEVTYP_PORT)
                         {
-                            DEV_BROADCAST_PORT dp = (DEV_BROADCAST_PORT)Marshal.PtrToStructure(m.LParam, typeof(DEV_BROADCAST_PORT));
-                            strDllName = (String)Marshal.PtrToStringAuto((IntPtr)((long)m.LParam + Marshal.SizeOf(typeof(DEV_BROADCAST_PORT))));
+                            portName = Marshal.PtrToStringAuto((IntPtr)((long)m.LParam + Marshal.SizeOf(typeof(DEV_BROADCAST_PORT))));
                             // Only the removal of the recorded port disables Connect; unplugging
                             // any other port leaves the state as it is.
-                            if (strDllName == portNameRegistered)
+                            if (portName == portNameRegistered)
                             {
                                 portInfoBox.Text = strings_Connection.ConnectionNotDetected;
                                 buttonConnect.Enabled = false;
@@ -233,7 +231,7 @@ namespace Zenderen.Zenderen_DATA.Connection
 
         }
 
-        private void FormCP2101Connector_FormClosing(object sender, FormClosingEventArgs e)
+        private void FormCDCConnector_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Aborts and then waits for the reader so that the thread has ended before the form
             // finishes closing.
@@ -365,7 +363,7 @@ namespace Zenderen.Zenderen_DATA.Connection
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "FormCDCConnector";
             this.Text = "FormCOMConnector";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormCP2101Connector_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormCDCConnector_FormClosing);
             this.ResumeLayout(false);
             this.PerformLayout();
         }
