@@ -34,13 +34,13 @@ namespace Zenderen.Zenderen_DATA.GUI
 
         public void FillChart(DataTable pointsTable, string format)
         {
-            List<float> pointer = new List<float>();
+            List<float> points = new List<float>();
             for (int i = 0; i < pointsTable.Rows.Count; i++)
                 if ((bool)pointsTable.Rows[i]["isActive"])
                 {
-                    pointer.Add((float)pointsTable.Rows[i]["final"]);
+                    points.Add((float)pointsTable.Rows[i]["final"]);
                 }
-            chart.FillChart(pointer, format);
+            chart.FillChart(points, format);
         }
 
         public Image GetImage()

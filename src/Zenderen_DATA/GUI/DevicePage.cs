@@ -132,7 +132,7 @@ namespace Zenderen.Zenderen_DATA.GUI
         {
             if (e.Node.Nodes.Count == 0)
             {
-                string[] adState = new string[5] {
+                string[] reportParameters = new string[5] {
                     GaugeTypesStrings.GetString(gauge.GetGaugeType()),
                     fileName,
                     gauge.GetDate().ToShortDateString(),
@@ -140,7 +140,7 @@ namespace Zenderen.Zenderen_DATA.GUI
                     gauge.GetMeasureUnit()};
                 try
                 {
-                    reportView.LoadReport(reportTree.GetReportSource(), adState);
+                    reportView.LoadReport(reportTree.GetReportSource(), reportParameters);
                     PopulateReport(tabChartPoint.GetImage(), tabChartStairs.GetImage(), tabChartHist.GetImage());
                 }
                 catch (LocalProcessingException) { MessageBox.Show(strings_GUI.ErrorReportDamaged); reportTree.SelectedNode = null; }
@@ -315,14 +315,14 @@ namespace Zenderen.Zenderen_DATA.GUI
 
             statBox.RefreshTable(currentGroup);
 
-            string[] adState = new string[5] {
+            string[] reportParameters = new string[5] {
                 GaugeTypesStrings.GetString(gauge.GetGaugeType()),
                 fileName,
                 gauge.GetDate().ToShortDateString(),
                 currentGroupNum.ToString(),
                 gauge.GetMeasureUnit()};
 
-            reportView.LoadReport(reportTree.GetReportSource(), adState);
+            reportView.LoadReport(reportTree.GetReportSource(), reportParameters);
             PopulateReport(tabChartPoint.GetImage(), tabChartStairs.GetImage(), tabChartHist.GetImage());
         }
 

@@ -94,10 +94,10 @@ namespace Zenderen.Zenderen_DATA.GUI
             toolStripService.Location = new Point (toolStripMain.Width, 0);
 
             ConnectorLauncherDelegate connectorLauncher = new ConnectorLauncherDelegate (ConnectorLauncher);
-            ToolStripMenuItem ItemsToolBa = new ToolStripMenuItem (GaugeTypesStrings.GetString (GaugeTypes.Булат_1М));
-            ItemsToolBa.DropDownItems.AddRange (new ToolStripItem[] { new DropDownGauge (GaugeTypes.Булат_1М10, connectorLauncher, "USB"), new DropDownGauge (GaugeTypes.Булат_1М, connectorLauncher, "COM") });
+            ToolStripMenuItem itemBulat1M = new ToolStripMenuItem (GaugeTypesStrings.GetString (GaugeTypes.Булат_1М));
+            itemBulat1M.DropDownItems.AddRange (new ToolStripItem[] { new DropDownGauge (GaugeTypes.Булат_1М10, connectorLauncher, "USB"), new DropDownGauge (GaugeTypes.Булат_1М, connectorLauncher, "COM") });
 
-            buttonGaugeSelect.DropDownItems.AddRange (new ToolStripItem[] {ItemsToolBa
+            buttonGaugeSelect.DropDownItems.AddRange (new ToolStripItem[] {itemBulat1M
                                                                             ,new DropDownGauge (GaugeTypes.Булат_1S, connectorLauncher, GaugeTypesStrings.GetString (GaugeTypes.Булат_1S))
                                                                             ,new DropDownGauge (GaugeTypes.Булат_2, connectorLauncher, GaugeTypesStrings.GetString (GaugeTypes.Булат_2))
                                                                             ,new DropDownGauge (GaugeTypes.Булат_5, connectorLauncher, GaugeTypesStrings.GetString (GaugeTypes.Булат_5))

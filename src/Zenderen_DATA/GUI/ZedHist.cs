@@ -63,10 +63,10 @@ namespace Zenderen.Zenderen_DATA.GUI
             // если выборка слишком мала
             if (points.Count < 4)
             {
-                TextObj tst = new TextObj(strings_GUI.CoupleSizeTooSmall, 0.5, 0.5, CoordType.PaneFraction, AlignH.Center, AlignV.Center);
+                TextObj tooSmallText = new TextObj(strings_GUI.CoupleSizeTooSmall, 0.5, 0.5, CoordType.PaneFraction, AlignH.Center, AlignV.Center);
                 
-                tst.FontSpec.Size *= 3;
-                myPane.GraphObjList.Add(tst);
+                tooSmallText.FontSpec.Size *= 3;
+                myPane.GraphObjList.Add(tooSmallText);
 
                 Invalidate();
                 return;
@@ -121,7 +121,7 @@ namespace Zenderen.Zenderen_DATA.GUI
                 labelsXAxis[i] = lfVal[i].ToString("0.00");
             }
 
-            BarItem barskaya = myPane.AddBar("Гистограмма", lfVal, yVal, Color.Gray);
+            myPane.AddBar("Гистограмма", lfVal, yVal, Color.Gray);
             myPane.XAxis.Scale.TextLabels = labelsXAxis;
             AxisChange();
             Invalidate();

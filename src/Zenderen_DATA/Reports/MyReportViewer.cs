@@ -15,10 +15,10 @@ namespace Zenderen.Zenderen_DATA.Reports
 
             foreach (ReportBindingSource bs in sources)
             {
-                Microsoft.Reporting.WinForms.ReportDataSource x = new Microsoft.Reporting.WinForms.ReportDataSource();
-                repSources.Add(x);
-                x.Name = bs.Name;
-                x.Value = bs;
+                Microsoft.Reporting.WinForms.ReportDataSource dataSource = new Microsoft.Reporting.WinForms.ReportDataSource();
+                repSources.Add(dataSource);
+                dataSource.Name = bs.Name;
+                dataSource.Value = bs;
             }
             RenderingComplete += new Microsoft.Reporting.WinForms.RenderingCompleteEventHandler(MyReportViewer_RenderingComplete);
         }
